@@ -31,7 +31,7 @@ namespace CustomerPortal_NewBS4
             try
             {
                 DateTime dtDateToday = System.DateTime.Now;
-                Int64 partyID = UtilityUI.ToInt64(Convert.ToInt64(Session["ID"]));
+                Int64 partyID = UtilityUI.ToInt64(Convert.ToInt64(Session["ID"]), 0);
                 dt = getDashboard(dtDateToday, partyID);
                 if (dt.Rows.Count > 0)
                 {
