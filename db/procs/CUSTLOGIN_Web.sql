@@ -1,0 +1,1 @@
+SELECT PartyId, PartyName, ContactNo FROM Party WHERE UserName = @UserName AND PartyPassword = @Password;

@@ -1,0 +1,1 @@
+SELECT StationName AS DestinationName, StationId AS DestinationId FROM Station ORDER BY StationName;

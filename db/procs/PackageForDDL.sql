@@ -1,0 +1,1 @@
+SELECT PackageName, PackageId FROM Package ORDER BY PackageId;

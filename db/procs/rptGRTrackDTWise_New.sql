@@ -1,0 +1,6 @@
+SELECT GRId, GRNo, GRDate, StationFrom, StationTo, ConsignorName, ConsigneeName, Packages, Weight, Status, DeliveryDate, PODAttachment
+FROM vGR
+WHERE date(GRDate) BETWEEN date(@FromDate) AND date(@ToDate)
+  AND (ConsignorId = @PartyId OR ConsigneeId = @PartyId)
+  AND (@StationFrom = 0 OR StationFromId = @StationFrom) AND (@StationTo = 0 OR StationToId = @StationTo)
+ORDER BY GRDate, GRNo;

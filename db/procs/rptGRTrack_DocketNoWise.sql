@@ -1,0 +1,3 @@
+SELECT GRNo, GRDate, StationFrom, StationTo, ConsignorName, ConsigneeName, PartName, PrivateMarka, Packages, Weight, Status, DeliveryDate
+FROM vGR WHERE GRNo = @GrNo AND (@PartyId = -1 OR ConsignorId = @PartyId OR ConsigneeId = @PartyId)
+ORDER BY GRDate DESC;

@@ -1,0 +1,5 @@
+SELECT GRNo, GRDate, StationFrom, StationTo, ConsignorName, ConsigneeName, Packages, Status, PODAttachment
+FROM vGR
+WHERE Status <> 'Delivered' AND (ConsignorId = @PartyId OR ConsigneeId = @PartyId)
+  AND (@StationFrom = 0 OR StationFromId = @StationFrom) AND (@StationTo = 0 OR StationToId = @StationTo)
+ORDER BY GRDate, GRNo;
