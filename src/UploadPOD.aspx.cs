@@ -48,7 +48,7 @@ namespace CustomerPortal_NewBS4
                             string result = PODDAO.PodUpdate(Convert.ToInt64(hfgrid.Value), filename, Convert.ToDateTime(txtDRDate.Text), txtRemark.Text.Trim(), Convert.ToDateTime(txtDRDate.Text), 0);
                             if (result.ToUpper() == "OK")
                             {
-                                UtilityUI.ShowAlert(this, "Update Successfully", "UploadPod.aspx");
+                                UtilityUI.ShowAlert(this, "Update Successfully", "UploadPOD.aspx");
 
                                 viewPOD.Attributes.Add("href", UtilityUI.PODURL() + filename);
                                 viewPOD.Visible = true;

@@ -30,7 +30,7 @@ namespace CustomerPortal_NewBS4
                     dt = rptBookingBillPrint_laserNew(Convert.ToInt64(Request.QueryString["Id"]), Convert.ToInt64(Session["ID"]));
                     if (dt.Rows.Count == 0)
                     {
-                        Response.Redirect("~/billreport.aspx", false);
+                        Response.Redirect("~/BillReport.aspx", false);
                         return;
                     }
                     int orgid = UtilityUI.OrgId();

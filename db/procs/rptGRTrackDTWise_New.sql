@@ -1,4 +1,4 @@
-SELECT GRId, GRNo, GRDate, StationFrom, StationTo, ConsignorName, ConsigneeName, Packages, Weight, Status, DeliveryDate, PODAttachment
+SELECT GRId, GRNo, GRDate, ConsignorId, ConsigneeId, PrivateMarka, StationFrom, StationTo, ConsignorName, ConsigneeName, Packages, Weight, Status, DeliveryDate, PODAttachment
 FROM vGR
 WHERE date(GRDate) BETWEEN date(@FromDate) AND date(@ToDate)
   AND (ConsignorId = @PartyId OR ConsigneeId = @PartyId)

@@ -142,7 +142,7 @@ namespace CustomerPortal_NewBS4.Class
             SqlCommand command = null;
             try
             {
-                command = DataManager.getCommandSP("GRAddByPickup");
+                command = DataManager.getCommandSP("PickupRequestDelete");
                 command.Parameters.AddWithValue("@PickupId", PickupId);
                 return DataManager.WriteToDbWithResultWithoutTransaction(command);
             }

@@ -1,0 +1,3 @@
+UPDATE GR SET PODAttachment = @Attachment, DeliveryDate = @DeliveryDate, PODDate = @PODDate, PodRemark = @Remark, Status = 'Delivered'
+WHERE GRId = @GrId;
+SELECT CASE WHEN changes() = 1 THEN 'OK' ELSE 'Docket Not found' END AS "@Result";

@@ -1,0 +1,1 @@
+SELECT UserName, PartyPassword FROM Party WHERE Email = @Email;
