@@ -15,7 +15,7 @@ namespace CustomerPortal_NewBS4
         {
             try
             {
-                 Response.Redirect("/TrackShipment.aspx?cs=" + Request.QueryString["cs"].ToString());
+                 Response.Redirect("/TrackShipment.aspx?cs=" + Request.QueryString["cs"].ToString(), false);
             }
             catch (Exception)
             {
