@@ -31,7 +31,7 @@ start() {
   install
   dotnet build CustomerPortal_NewBS4.csproj -nologo -v q || exit 1
   dotnet build stubs/SqlServer -nologo -v q || exit 1
-  mkdir -p "$RUN"/{nginx,mail,ftp/POD,xdg,home,tmp} src/{PDF,POD,sendmis,sendpendingDelivery,sendpendingPOD}
+  mkdir -p "$RUN"/{nginx,ftp/POD,xdg,home,tmp} src/{PDF,POD,sendmis,sendpendingDelivery,sendpendingPOD}
   if [ ! -f "$RUN/cert.pem" ]; then
     openssl req -x509 -newkey rsa:2048 -nodes -keyout "$RUN/key.pem" -out "$RUN/cert.pem" -days 365 \
       -subj /CN=localhost -addext subjectAltName=DNS:localhost 2>/dev/null

@@ -57,7 +57,8 @@ INSERT INTO GR (GRId, GRNo, GRDate, ConsignorId, ConsigneeId, StationFrom, Stati
   (22, 'POD3003', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
   (23, 'POD3004', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
   (24, 'POD3005', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
-  (30, 'MIS1', date('now', '-1 day'), 5, 6, 1, 2, 1, 10, 20, '', '', '', 2, 20, 200, 'In Transit', NULL, '', NULL, '');
+  (30, 'MIS1', date('now', '-1 day'), 5, 6, 1, 2, 1, 10, 20, '', '', '', 2, 20, 200, 'In Transit', NULL, '', NULL, ''),
+  (31, 'PP1', date('now', '-6 day'), 5, 6, 1, 3, 1, 10, 138, '', '', '', 1, 9, 90, 'Delivered', date('now', '-4 day'), '', NULL, '');
 INSERT INTO GRTrack (GRId, ActivityDate, Activity, Location) VALUES
   (1, datetime('now', '-2 hour'), 'Booked', 'Delhi'),
   (2, datetime('now', '-1 day'), 'Booked', 'Delhi'), (2, datetime('now', '-3 hour'), 'Dispatched', 'Delhi'),

@@ -8,5 +8,5 @@ JOIN Branch bf ON bf.BranchId = (SELECT MIN(BranchId) FROM Branch WHERE StationI
 JOIN Branch bt ON bt.BranchId = (SELECT MIN(BranchId) FROM Branch WHERE StationId = r.StationTo)
 WHERE r.PickupId = @PickupId AND r.GRId IS NULL;
 UPDATE PickupRequest SET GRId = (SELECT GRId FROM GR WHERE PickupId = @PickupId) WHERE PickupId = @PickupId;
-SELECT CASE WHEN g.GRId IS NULL THEN 'No branch serves this route.' ELSE 'OK' END AS "@Result", g.GRNo AS "@GRNo", g.GRId AS "@GRId"
+SELECT CASE WHEN g.GRId IS NULL THEN 'No branch serves this route.' ELSE 'OK' END AS "@Result", COALESCE(g.GRNo, '') AS "@GRNo", COALESCE(g.GRId, 0) AS "@GRId"
 FROM (SELECT 1) LEFT JOIN GR g ON g.PickupId = @PickupId;
