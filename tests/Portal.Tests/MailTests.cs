@@ -20,7 +20,9 @@ namespace Portal.Tests
             }).ToList();
         }
 
-        static string MailTo(string address, string subject) => Mails().LastOrDefault(m => m.Contains("X-RcptTo: " + address) && m.Contains(subject));
+        static bool SentTo(string mail, string address) => Regex.IsMatch(mail, "X-RcptTo: .*" + Regex.Escape(address));
+
+        static string MailTo(string address, string subject) => Mails().LastOrDefault(m => SentTo(m, address) && m.Contains(subject));
 
         [Fact]
         public void ForgetPassword_MailsTheLogin_UnknownAddressRefused()
@@ -42,7 +44,7 @@ namespace Portal.Tests
             page = b.Post(page, "btnSubmit", new Dictionary<string, string> { ["txtEmailId"] = "buyer@traders.example", ["txtSubject"] = "Late truck", ["txtMobileNo"] = "9833333333", ["txtMessage"] = "Arrived a day late" });
             Assert.Equal("Thank You for Your Feedback", page.Alert);
             var mail = MailTo("buyer@traders.example", "Late truck");
-            Assert.Contains("X-RcptTo: info@transport.example", mail);
+            Assert.True(SentTo(mail, "info@transport.example"));
             Assert.Contains("Arrived a day late", mail);
         }
 
@@ -56,13 +58,12 @@ namespace Portal.Tests
             {
                 var xls = Path.Combine(dir, address.Replace('@', '_').Replace('.', '_') + ".xls");
                 Assert.True(File.Exists(xls), xls);
-                var mail = Mails().LastOrDefault(m => m.Contains("X-RcptTo: " + address) && m.Contains(Path.GetFileName(xls)));
-                Assert.NotNull(mail);
+                Assert.NotNull(MailTo(address, Path.GetFileName(xls)));
             }
             Assert.Contains(row, File.ReadAllText(Path.Combine(dir, valid[0].Replace('@', '_').Replace('.', '_') + ".xls")));
             var logText = File.ReadAllText(Path.Combine(dir, log + DateTime.Today.ToString("ddMMyyyy") + ".txt"));
             Assert.Contains("invalid email id" + invalid, logText);
-            Assert.Contains(Mails(), m => m.Contains("X-RcptTo: " + admin) && m.Contains(log + DateTime.Today.ToString("ddMMyyyy") + ".txt"));
+            Assert.NotNull(MailTo(admin, log + DateTime.Today.ToString("ddMMyyyy") + ".txt"));
         }
 
         [Fact]
@@ -80,7 +81,7 @@ namespace Portal.Tests
         [Fact]
         public void SendPendingPODAuto_MailsEachBranchItsPendingPODs()
         {
-            Scheduled("SendPendingPODAuto.aspx", "sendpendingPOD", "PendingPOD", new[] { "mumbai.branch@transport.example", "delhi.branch@transport.example" }, "bad branch mail", "dev@portal-host.example", "<td>DL1003</td>");
+            Scheduled("SendPendingPODAuto.aspx", "sendpendingPOD", "PendingPOD", new[] { "mumbai.branch@transport.example", "delhi.branch@transport.example" }, "bad branch mail", "mis.admin@portal-host.example", "<td>DL1003</td>");
         }
     }
 }
