@@ -38,6 +38,7 @@ namespace Portal.Tests
             Assert.Equal("application/pdf", download.Response.Content.Headers.ContentType.MediaType);
             Assert.StartsWith("%PDF", download.Html);
             Assert.Contains("(GRNo: EG4002) '", download.Html);
+            Assert.EndsWith("%%EOF\n", download.Html);
             var unknown = new Browser().Get("CustomerPortal_BriteZoNew/eGR.aspx?GR=999");
             Assert.Equal("", unknown.Text("lblGR"));
             Assert.DoesNotContain("eGR_", unknown.Html);
