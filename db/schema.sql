@@ -53,18 +53,15 @@ INSERT INTO GR (GRId, GRNo, GRDate, ConsignorId, ConsigneeId, StationFrom, Stati
   (11, 'EG4002', date('now', '-2 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 7, 70, 800, 'Booked', NULL, '', NULL, ''),
   (12, 'EG4003', date('now', '-2 day'), 1, 2, 2, 1, 25, 20045, 10, '', '', '', 8, 80, 900, 'Booked', NULL, '', NULL, ''),
   (20, 'POD3001', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
-  (21, 'POD3002', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
+  (21, 'POD3002', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'In Transit', NULL, '', NULL, ''),
   (22, 'POD3003', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
   (23, 'POD3004', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
   (24, 'POD3005', date('now', '-4 day'), 1, 2, 1, 2, 1, 10, 20, '', '', '', 1, 5, 50, 'Delivered', date('now', '-1 day'), '', NULL, ''),
   (30, 'MIS1', date('now', '-1 day'), 5, 6, 1, 2, 1, 10, 20, '', '', '', 2, 20, 200, 'In Transit', NULL, '', NULL, ''),
   (31, 'PP1', date('now', '-6 day'), 5, 6, 1, 3, 1, 10, 138, '', '', '', 1, 9, 90, 'Delivered', date('now', '-4 day'), '', NULL, '');
 INSERT INTO GRTrack (GRId, ActivityDate, Activity, Location) VALUES
-  (1, datetime('now', '-2 hour'), 'Booked', 'Delhi'),
-  (2, datetime('now', '-1 day'), 'Booked', 'Delhi'), (2, datetime('now', '-3 hour'), 'Dispatched', 'Delhi'),
-  (3, datetime('now', '-5 day'), 'Booked', 'Delhi'), (3, datetime('now', '-2 day'), 'Delivered', 'Mumbai'),
-  (4, datetime('now', '-3 day'), 'Booked', 'Delhi'),
-  (5, datetime('now', '-40 day'), 'Booked', 'Mumbai'), (5, datetime('now', '-38 day'), 'Delivered', 'Delhi');
+  (2, datetime('now', '-3 hour'), 'Dispatched', 'Delhi'), (7, datetime('now', '-3 hour'), 'Dispatched', 'Delhi'),
+  (30, datetime('now', '-3 hour'), 'Dispatched', 'Delhi');
 INSERT INTO Invoice (GRId, InvoiceNo, InvoiceDate, InvoiceValue) VALUES
   (1, 'INV-501', date('now', '-1 day'), 45000), (2, 'INV-502', date('now', '-2 day'), 12000);
 INSERT INTO Bill VALUES (1, 'BL7001', date('now', '-1 day'), 1, 1800), (2, 'BL7002', date('now', '-1 day'), 2, 300);

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server: a small TDS 7.4 server that answers the requests Mono's
 // System.Data.SqlClient sends (PRELOGIN, LOGIN7, RPC, transaction manager) and runs each stored
-// procedure from db/procs/NAME.sql on a SQLite file. See README.md and DESIGN of the project.
+// procedure from db/procs/NAME.sql on a SQLite file. See README.md.
 // Usage: SqlServer PORT DBFILE DBFOLDER
 using System.Net;
 using System.Net.Sockets;

@@ -75,7 +75,8 @@ namespace Portal.Tests
         [Fact]
         public void SendPendingDelievery_MailsEachBranchItsPendingDeliveries()
         {
-            Scheduled("SendPendingDelievery.aspx", "sendpendingDelivery", "PendingDilevery", new[] { "mumbai.branch@transport.example", "delhi.branch@transport.example" }, "bad branch mail", "dev@portal-host.example", "<td>DL1001</td>");
+            Scheduled("SendPendingDelievery.aspx", "sendpendingDelivery", "PendingDilevery", new[] { "mumbai.branch@transport.example", "delhi.branch@transport.example" }, "bad branch mail", "dev@portal-host.example", "<td>HC2</td>");
+            Assert.DoesNotContain("<td>DL1001</td>", File.ReadAllText(Path.Combine(Browser.Root, "src", "sendpendingDelivery", "mumbai_branch_transport_example.xls")));
         }
 
         [Fact]

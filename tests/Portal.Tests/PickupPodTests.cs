@@ -32,6 +32,9 @@ namespace Portal.Tests
             Assert.Contains("<td>" + alert.Groups[1].Value + "</td>", list);
             Assert.Contains("<td>" + alert.Groups[2].Value + "</td>", list);
             Assert.Contains("<td>Valves</td>", list);
+            var track = b.Get("TrackShipment.aspx?cs=" + alert.Groups[2].Value);
+            Assert.Equal(alert.Groups[2].Value, track.Text("lblGRNo"));
+            Assert.Equal("Booked", track.Text("lblStatus"));
         }
 
         [Fact]
@@ -73,6 +76,10 @@ namespace Portal.Tests
             var again = b.Get("UploadPOD.aspx?GRNo=POD3002");
             Assert.Contains("href=\"http://127.0.0.1:8080/POD/" + Path.GetFileName(saved) + "\"", again.Html);
             Assert.DoesNotContain("btnUpdatePOD", again.Html);
+            Assert.Equal("Delivered", b.Get("TrackShipment.aspx?cs=POD3002").Text("lblStatus"));
+            var link = Regex.Match(TrackingTests.Datewise(b, TrackingTests.Day(-4), TrackingTests.Day(-4)).Html, "<a href=\"(/POD/POD3002_POD_[^\"]*)\"[^>]*>View POD</a>");
+            Assert.True(link.Success);
+            Assert.Equal(Jpg, b.Get(link.Groups[1].Value.TrimStart('/')).Body);
         }
 
         [Fact]

@@ -123,12 +123,12 @@ namespace Portal.Tests
             Assert.Contains("<td>DL1001</td>", export.Html);
         }
 
-        static Page Datewise(Browser b, string from, string to)
+        internal static Page Datewise(Browser b, string from, string to)
         {
             return b.Post(b.Get("Datewisereportnew.aspx"), "btnGet", new Dictionary<string, string> { ["txtFromDate"] = from, ["txtToDate"] = to });
         }
 
-        static string Day(int offset) => DateTime.Today.AddDays(offset).ToString("dd/MM/yyyy");
+        internal static string Day(int offset) => DateTime.Today.AddDays(offset).ToString("dd/MM/yyyy");
 
         [Fact]
         public void Datewise_ListsTheDatesGRsWithEGRLinkAndPOD_NoRowsSaysNotFound()
