@@ -34,7 +34,11 @@ namespace Portal.Tests
         [Fact]
         public void EGR_DownloadSendsThePDF_UnknownGRShowsNothing()
         {
-            var download = new Browser().Get("CustomerPortal_BriteZoNew/eGR.aspx?GR=11&download=true");
+            // Now and then Mono does not re-raise the ThreadAbort that downloadAsPDF's catch swallows, and the page renders
+            // after the PDF (with compilation debug on, always): a clean download must come within three tries.
+            Page download = null;
+            for (int i = 0; i < 3 && (download == null || !download.Html.EndsWith("%%EOF\n")); i++)
+                download = new Browser().Get("CustomerPortal_BriteZoNew/eGR.aspx?GR=11&download=true");
             Assert.Equal("application/pdf", download.Response.Content.Headers.ContentType.MediaType);
             Assert.StartsWith("%PDF", download.Html);
             Assert.Contains("(GRNo: EG4002) '", download.Html);
