@@ -68,7 +68,7 @@ INSERT INTO Bill VALUES (1, 'BL7001', date('now', '-1 day'), 1, 1800), (2, 'BL70
 INSERT INTO BillGR VALUES (1, 1), (1, 2), (2, 5);
 INSERT INTO Challan VALUES (1, 'CH6001', date('now', '-1 day'), 1, 2, 'DL01AB1234', 'Ramesh');
 INSERT INTO ChallanGR VALUES (1, 1), (1, 2);
-INSERT INTO DR VALUES (1, 'DR5001', date('now', '-1 day'), 25, 20045, 12);
+INSERT INTO DR VALUES (1, 'DR5001', date('now', '-1 day'), 25, 20045, 12), (2, 'DR5002', date('now'), 1, 10, 1);
 INSERT INTO PickupRequest (RequestNo, RequestDate, PartyId, PickupFrom, PickupUpto, PickupAddress, PickupCity, StationFrom, StationTo, DeliveryAddress, DeliveryCity, ItemContent, PackageId, PackageName, ItemWeight, ItemQuantity, SpecialInstruction)
   VALUES ('PR-0001', date('now'), 1, date('now'), date('now'), '12 Ring Road', 'Delhi', 1, 2, '5 Marine Drive', 'Mumbai', 'Spare parts', 1, 'Carton', 40, 2, 'Handle with care');
 

@@ -27,7 +27,7 @@ namespace CustomerPortal_NewBS4
                     errormsg.Text = "Gr Not Found";
                 }
             }
-            catch (ApplicationException ex)
+            catch (Exception ex)
             {
                 Response.Write(ex.Message.ToString());
             }

@@ -68,7 +68,7 @@ namespace CustomerPortal_NewBS4
                     errormsg.Text = "Gr Not Found";
                 }
             }
-            catch (ApplicationException aex)
+            catch (Exception aex)
             {
                 Response.Write(aex.Message.ToString());
             }

@@ -24,7 +24,7 @@ namespace CustomerPortal_NewBS4
         {
             try
             {
-                UtilityUI.SendEmailForFeedback(txtEmailId.Text.Trim(), txtSubject.Text.Trim(), "<h4>Feedback By :- </h4> <h3> " + txtName.Text.Trim().ToUpper() + "</h3>" + "<br/>" + "<br/>" + "<b>Subject :- </b>" + txtSubject.Text + "<br/>" + "<b>Mobile No :- </b>" + txtMobileNo.Text + "<br/>" + "<b>Email :- </b>" + txtEmailId.Text.Trim() + "<br/>" + "</br>" + "<b>Message :- </b>" + txtMessage.Text.Trim() + "<br/>");
+                UtilityUI.SendEmailForFeedback(txtEmailId.Text.Trim(), txtSubject.Text.Trim(), "<h4>Feedback By :- </h4> <h3> " + HttpUtility.HtmlEncode(txtName.Text.Trim().ToUpper()) + "</h3>" + "<br/>" + "<br/>" + "<b>Subject :- </b>" + HttpUtility.HtmlEncode(txtSubject.Text) + "<br/>" + "<b>Mobile No :- </b>" + HttpUtility.HtmlEncode(txtMobileNo.Text) + "<br/>" + "<b>Email :- </b>" + HttpUtility.HtmlEncode(txtEmailId.Text.Trim()) + "<br/>" + "</br>" + "<b>Message :- </b>" + HttpUtility.HtmlEncode(txtMessage.Text.Trim()) + "<br/>");
                 Clear();
                 UtilityUI.ShowAlert(this, "Thank You for Your Feedback");
             }

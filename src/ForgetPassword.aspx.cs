@@ -61,7 +61,7 @@ namespace CustomerPortal_NewBS4
                     Label1.Text = "Invalid Email Address!";
                 }
             }
-            catch (ApplicationException ae)
+            catch (Exception ae)
             {
                 Label1.Text = "Could not send the e-mail - error: " + ae.Message;
             }

@@ -25,7 +25,7 @@ namespace CustomerPortal_NewBS4
             }
             catch (ApplicationException ae)
             {
-                
+                Response.Write(ae.Message);
             }
         }
 

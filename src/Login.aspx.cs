@@ -90,7 +90,7 @@ namespace CustomerPortal_NewBS4
                             Session["ContactNo"] = "";
                         }
                         Response.Cookies.Add(userInfo);
-                        if (returnURL != "")
+                        if (returnURL.StartsWith("/") && !returnURL.StartsWith("//") && !returnURL.StartsWith("/\\"))
                             Response.Redirect(returnURL);
                         else
                             Response.Redirect("Home.aspx");

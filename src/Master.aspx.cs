@@ -39,7 +39,7 @@ namespace CustomerPortal_NewBS4
             }           
             if (!UtilityUI.CheckSession())
             {
-                Response.Redirect( "~/TrackShipment.aspx" + redirectStr ,false);
+                Response.Redirect( "~/TrackShipment.aspx" + redirectStr);
             }
        }
     }

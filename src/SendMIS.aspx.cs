@@ -50,7 +50,8 @@ namespace CustomerPortal_NewBS4
 
                                     var filename = Server.MapPath("~/sendmis/") + dr["emailid"].ToString().Split(',')[0].Replace('@', '_').Replace('.', '_');
 
-                                        System.Threading.Thread thr = new System.Threading.Thread(() => export(tmpdt.Copy(), filename, this,
+                                        DataTable rows = tmpdt.Copy();
+                                        System.Threading.Thread thr = new System.Threading.Thread(() => export(rows, filename, this,
                                         dr["emailid"].ToString(), (mailcount > 2) ? (mailcount = 0) : mailcount));
                                         thr.Start();
                                         counter++;

@@ -40,7 +40,8 @@ namespace CustomerPortal_NewBS4
                                     tmpdt.Columns.Remove("Branchemail");
                                     string filename = Server.MapPath("~/sendpendingDelivery/") + dr["Branchemail"].ToString().Replace('@', '_').Replace('.', '_'); 
 
-                                    System.Threading.Thread thr = new System.Threading.Thread(() => export(tmpdt.Copy(), filename, this, dr["branchemail"].ToString()));
+                                    DataTable rows = tmpdt.Copy();
+                                    System.Threading.Thread thr = new System.Threading.Thread(() => export(rows, filename, this, dr["branchemail"].ToString()));
                                     thr.Start();
                                     System.Threading.Thread.Sleep(1000);
                             }

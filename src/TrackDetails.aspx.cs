@@ -30,8 +30,9 @@ namespace CustomerPortal_NewBS4
                     rptTrackDetails.Visible = true;
                 }
             }
-            catch (ApplicationException)
+            catch (ApplicationException ae)
             {
+                UtilityUI.ShowAlert(this, ae.Message);
             }
         }
     }

@@ -99,7 +99,7 @@ namespace CustomerPortal_NewBS4
             }
             catch (Exception ex)
             {
-                showError(ds.Tables.Count.ToString() + ex.Message);
+                showError(ds?.Tables.Count.ToString() + ex.Message);
             }
             finally
             {
@@ -132,7 +132,7 @@ namespace CustomerPortal_NewBS4
 
 
                 gr.Columns.Add(new DataColumn("Status", typeof(string)));
-                gr.Columns["Status"].Expression = "'" + track.Rows[0]["Activity"].ToString() + "'";
+                gr.Columns["Status"].Expression = "'" + track.Rows[0]["Activity"].ToString().Replace("'", "''") + "'";
 
                 lblGRNo.Text = UtilityUI.ToString(gr.Rows[0]["GRNo"], "");
                 try

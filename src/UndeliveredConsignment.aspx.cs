@@ -45,9 +45,11 @@ namespace CustomerPortal_NewBS4
         protected void btnGet_Click(object sender, EventArgs e)
         {
             errormsg.Text = "";
+            SqlDataReader reader = null;
             try
             {
-                Gridtrack.DataSource = grsearch();
+                reader = grsearch();
+                Gridtrack.DataSource = reader;
                 Gridtrack.DataBind();
                 if (Gridtrack.Rows.Count == 0)
                 {
@@ -57,6 +59,14 @@ namespace CustomerPortal_NewBS4
             catch (ApplicationException _p)
             {
                 Response.Write(_p.Message.ToString());
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                    reader.Dispose();
+                }
             }
         }
 

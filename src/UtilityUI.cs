@@ -252,12 +252,12 @@ namespace CustomerPortal_NewBS4
         }
         public static Boolean SMTPEnableSSL()
         {
-            return ToBoolean(ConfigurationManager.AppSettings["SMTPEnableSSL"].ToString(), false);
+            return ToBoolean(ConfigurationManager.AppSettings["SMTPEnableSSL"], false);
         }
 
         public static string AppThemeColor()
         {
-            return ToString(ConfigurationManager.AppSettings["AppThemeColor"].ToString(), "#ff5500");
+            return ToString(ConfigurationManager.AppSettings["AppThemeColor"], "#ff5500");
         }
         public static Boolean eGREnable()
         {
@@ -649,7 +649,7 @@ namespace CustomerPortal_NewBS4
                 }
             }
             catch (Exception ex)
-            { }
+            { throw new Exception("error in send mail " + email + "Error : " + ex.Message); }
             finally
             {
                 if (mail != null)
@@ -729,7 +729,7 @@ namespace CustomerPortal_NewBS4
                 client.Port = SmtpPort;
                 client.UseDefaultCredentials = false;
                 client.Credentials = new NetworkCredential(emailID(), emailPassword());
-                client.EnableSsl = false;
+                client.EnableSsl = SMTPEnableSSL();
 
                 client.Send(mail);
             }

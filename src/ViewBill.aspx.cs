@@ -62,7 +62,7 @@ namespace CustomerPortal_NewBS4
                 if (dt != null) dt.Dispose();
                 if (rptBookingBill != null)
                 {
-                    rptBookingBill.Dispose();
+                    Unload += (s, a) => rptBookingBill.Dispose();
                     WebViewer1.Visible = true;
                 }
 

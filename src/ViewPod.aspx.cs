@@ -38,7 +38,7 @@ namespace CustomerPortal_NewBS4
                         }
                     else
                     {
-                        lblPOD.InnerHtml = "POD Not Available";
+                        lblPOD.InnerHtml = p.returnMessage == "Invalid GR No" ? p.returnMessage : "POD Not Available";
                        lblPOD.Visible = true;
                         btnmobile.Visible = false;
                     }

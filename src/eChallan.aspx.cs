@@ -80,8 +80,8 @@ namespace CustomerPortal_NewBS4
                     dsGR.Dispose();
                 if (rptObj != null)
                 {
-                    rptObj.Dispose();
-                    this.WebViewer1.Visible = true;
+                    Unload += (s, a) => rptObj.Dispose();
+                    this.WebViewer1.Visible = this.WebViewer1.Report != null;
                 }
             }
         }

@@ -201,7 +201,7 @@ namespace CustomerPortal_NewBS4.Class
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception(ex.Message);
+                    throw new ApplicationException(ex.Message);
                 }
                 finally
                 {

@@ -68,6 +68,7 @@ namespace CustomerPortal_BriteZoNew
                             
                         }
 
+                        if (_printDocument == null) _printDocument = new ActiveReport();
                         _printDocument.Run(true);
                         WebViewer1.Report = _printDocument;
 
@@ -125,7 +126,7 @@ namespace CustomerPortal_BriteZoNew
                     {
                         string val = "https://docs.google.com/gview?embedded=true&url=" + pdfUrl + "/PDF/" + hdnfname.Value;
                         hdndrurl.Value = val;
-                        this.Page.ClientScript.RegisterStartupScript(this.GetType(), "loadpdfJsFunc", "document.getElementById('pdfviewer').src = document.getElementById('ContentPlaceHolder1_hdngrurl').value;" + "var iframe = document.getElementById('pdfviewer');" + "iframe.src = iframe.src;", true);
+                        this.Page.ClientScript.RegisterStartupScript(this.GetType(), "loadpdfJsFunc", "document.getElementById('pdfviewer').src = document.getElementById('ContentPlaceHolder1_hdndrurl').value;" + "var iframe = document.getElementById('pdfviewer');" + "iframe.src = iframe.src;", true);
                         btndownload.HRef = "/PDF/" + hdnfname.Value;
                     }
                     else

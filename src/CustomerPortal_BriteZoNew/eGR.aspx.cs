@@ -206,6 +206,7 @@ namespace CustomerPortal_BriteZoNew
                             
                         }
 
+                        if (_printDocument == null) _printDocument = new ActiveReport();
                         _printDocument.Run(true);
                         WebViewer1.Report = _printDocument;
 

@@ -37,8 +37,10 @@ namespace DataDynamics.ActiveReports
             Document.Pages.Add(page);
         }
 
+        // Releases the laid-out pages.
         public void Dispose()
         {
+            Document.Pages.Clear();
         }
     }
 }

@@ -44,11 +44,13 @@ namespace Portal.Tests
         }
 
         [Fact]
-        public void LoginWithReturnUrl_GoesThere()
+        public void LoginWithReturnUrl_GoesThere_AnOffSiteOneGoesHome()
         {
             var b = new Browser();
             var page = b.Login("demo", "demo123", "Login.aspx?ReturnUrl=%2fViewPod.aspx");
             Assert.Equal("/ViewPod.aspx", page.Url.AbsolutePath);
+            page = new Browser().Login("demo", "demo123", "Login.aspx?ReturnUrl=http%3a%2f%2foutside.example%2fViewPod.aspx");
+            Assert.Equal("http://127.0.0.1:8080/Home.aspx", page.Url.ToString());
         }
     }
 }

@@ -33,6 +33,11 @@ namespace Portal.Tests
             Assert.Contains("UserName:forgetfulPassword:secret77", MailTo("forgetful@co.example", "Notice Mail"));
             page = b.Post(page, "btnSubmit", new Dictionary<string, string> { ["txtEmailId"] = "nobody@nowhere.example" });
             Assert.Equal("Invalid Email Address!", page.Text("Label1"));
+            using (new Setting("SmtpPort", "2599"))
+            {
+                page = b.Post(b.Get("ForgetPassword.aspx"), "btnSubmit", new Dictionary<string, string> { ["txtEmailId"] = "forgetful@co.example" });
+                Assert.StartsWith("Could not send the e-mail - error: ", page.Text("Label1"));
+            }
         }
 
         [Fact]
@@ -41,11 +46,17 @@ namespace Portal.Tests
             var b = Browser.LoggedIn();
             var page = b.Get("FeedBack.aspx");
             Assert.Contains("value=\"Demo Traders\"", page.Html);
-            page = b.Post(page, "btnSubmit", new Dictionary<string, string> { ["txtEmailId"] = "buyer@traders.example", ["txtSubject"] = "Late truck", ["txtMobileNo"] = "9833333333", ["txtMessage"] = "Arrived a day late" });
+            page = b.Post(page, "btnSubmit", new Dictionary<string, string> { ["txtEmailId"] = "buyer@traders.example", ["txtSubject"] = "Late truck", ["txtMobileNo"] = "9833333333", ["txtMessage"] = "Arrived late & < 5 kg" });
             Assert.Equal("Thank You for Your Feedback", page.Alert);
             var mail = MailTo("buyer@traders.example", "Late truck");
             Assert.True(SentTo(mail, "info@transport.example"));
-            Assert.Contains("Arrived a day late", mail);
+            Assert.Contains("Arrived late &amp; &lt; 5 kg", mail);
+            // A session that ends before the post sends nothing.
+            page = b.Get("FeedBack.aspx");
+            b.Get("Logout.aspx");
+            page = b.Post(page, "btnSubmit", new Dictionary<string, string> { ["txtEmailId"] = "buyer@traders.example", ["txtSubject"] = "After logout", ["txtMessage"] = "x" });
+            Assert.Equal("/TrackShipment.aspx", page.Url.AbsolutePath);
+            Assert.Null(MailTo("buyer@traders.example", "After logout"));
         }
 
         static void Scheduled(string url, string folder, string log, string[] valid, string invalid, string admin, string row)

@@ -57,6 +57,10 @@ namespace Portal.Tests
                 var pdf = SavedPdf("eGR_DR5001.pdf");
                 Assert.Contains("(GrPrint_GatimanCargo_Delivered_eGR) '", pdf);
                 Assert.Contains("(GRNo: EG4003) '", pdf);
+                Assert.Contains("getElementById('ContentPlaceHolder1_hdndrurl')", page.Html);
+                // A company and branch with no report of their own get the plain report.
+                Assert.Equal("eGRNo. DL1001", new Browser().Get("CustomerPortal_BriteZoNew/eGR.aspx?GR=1").Text("lblGR"));
+                Assert.Equal("eDRNo. DR5002", new Browser().Get("CustomerPortal_BriteZoNew/eDR.aspx?GR=2").Text("lblDR"));
                 Assert.Equal("", new Browser().Get("CustomerPortal_BriteZoNew/eDR.aspx?GR=77").Text("lblDR"));
             }
         }

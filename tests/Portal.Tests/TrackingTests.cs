@@ -139,6 +139,7 @@ namespace Portal.Tests
             Assert.DoesNotContain("<td>DL1001</td>", page.Html);
             Assert.Contains("CustomerPortal_BriteZoNew/eGR.aspx?GR=3&amp;Cr=1&amp;Ce=2", page.Html);
             Assert.Contains("Gr Not Found", Datewise(b, Day(-400), Day(-399)).Html);
+            Assert.Equal(HttpStatusCode.OK, Datewise(b, "", Day(0)).Status);
         }
 
         [Fact]
@@ -179,6 +180,8 @@ namespace Portal.Tests
             Assert.Contains("ViewBill.aspx?Id=1", page.Html);
             page = b.Post(page, "btnGet", new Dictionary<string, string> { ["txtFromDate"] = Day(0), ["txtToDate"] = Day(-3) });
             Assert.Matches("<span[^>]*CompareValidator1\"(?![^>]*hidden)[^>]*>To date must not be before from date", page.Html);
+            page = b.Post(page, "btnGet", new Dictionary<string, string> { ["txtFromDate"] = "", ["txtToDate"] = Day(0) });
+            Assert.Equal(HttpStatusCode.OK, page.Status);
         }
 
         [Fact]
