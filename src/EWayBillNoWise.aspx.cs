@@ -34,7 +34,7 @@ namespace CustomerPortal_NewBS4
                     setError(errorInvalidConsignment, true);
                 }
             }
-            catch (Exception do_exception)
+            catch (Exception ex)
             {
                 setError(errorMsg, true);
             }

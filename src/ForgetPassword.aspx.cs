@@ -52,7 +52,7 @@ namespace CustomerPortal_NewBS4
                             Label1.Text = "UserName and Password hasbeen sent to email";
                         }
                     }
-                    catch (ApplicationException a_e)
+                    catch (ApplicationException ae)
                     {
                     }
                 }

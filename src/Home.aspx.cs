@@ -43,7 +43,7 @@ namespace CustomerPortal_NewBS4
                     lblTotalDeliveredShipments.Text = dt.Rows[0]["TotalDeliveredShipments"].ToString();
                 }
             }
-            catch (Exception v_ex)
+            catch (Exception ex)
             {
 
             }

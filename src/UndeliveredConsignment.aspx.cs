@@ -36,9 +36,9 @@ namespace CustomerPortal_NewBS4
                 cmds.Parameters.AddWithValue("@StationTo", Convert.ToInt32(ddlStationTo.SelectedValue));
                 return DataManager.getReaderSP(cmds);
             }
-            catch (ApplicationException _p)
+            catch (ApplicationException ae)
             {
-                throw new ApplicationException(_p.Message);
+                throw new ApplicationException(ae.Message);
             }
         }
 
@@ -56,9 +56,9 @@ namespace CustomerPortal_NewBS4
                     errormsg.Text = "Gr Not Found";
                 }
             }
-            catch (ApplicationException _p)
+            catch (ApplicationException ae)
             {
-                Response.Write(_p.Message.ToString());
+                Response.Write(ae.Message.ToString());
             }
             finally
             {
