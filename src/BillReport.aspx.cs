@@ -29,7 +29,7 @@ namespace CustomerPortal_NewBS4
             }
             catch (Exception ex)
             {
-                Response.Write(ex.Message.ToString());
+                Response.Write(ex.Message);
             }
         }
 

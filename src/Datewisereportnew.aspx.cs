@@ -70,7 +70,7 @@ namespace CustomerPortal_NewBS4
             }
             catch (Exception aex)
             {
-                Response.Write(aex.Message.ToString());
+                Response.Write(aex.Message);
             }
             finally
             {

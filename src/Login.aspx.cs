@@ -28,7 +28,7 @@ namespace CustomerPortal_NewBS4
                 }
                 if (Request.QueryString["ReturnUrl"] != null)
                 {
-                    returnURL = Request.QueryString["ReturnUrl"].ToString();
+                    returnURL = Request.QueryString["ReturnUrl"];
                 }
                 else
                 {

@@ -46,7 +46,7 @@ namespace CustomerPortal_NewBS4
                 {
                     if (Request.QueryString["cs"] != null)
                     {
-                        txtTrackingNo.Text = Request.QueryString["cs"].ToString();
+                        txtTrackingNo.Text = Request.QueryString["cs"];
                         trackConsignment();
                     }
                 }

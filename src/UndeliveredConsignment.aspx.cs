@@ -58,7 +58,7 @@ namespace CustomerPortal_NewBS4
             }
             catch (ApplicationException ae)
             {
-                Response.Write(ae.Message.ToString());
+                Response.Write(ae.Message);
             }
             finally
             {

@@ -21,7 +21,7 @@ namespace CustomerPortal_NewBS4
                 {
                     if (Request.QueryString[0] != null)
                     {
-                        txtGRNo.Text = Request.QueryString[0].ToString();
+                        txtGRNo.Text = Request.QueryString[0];
                         getGRDetail();
                     }
                 }

@@ -81,7 +81,6 @@ namespace CustomerPortal_NewBS4
             {
                 PDf = new DataDynamics.ActiveReports.Export.Pdf.PdfExport();
                 PDf.Export(dcmnt, memoryStream);
-                byte[] bytesInStream = memoryStream.ToArray();
                 HttpContext.Current.Response.ContentType = "application/pdf";
                 HttpContext.Current.Response.AppendHeader("Content-Disposition", "attachment; filename=" + filepathname);
                 memoryStream.WriteTo(HttpContext.Current.Response.OutputStream);
