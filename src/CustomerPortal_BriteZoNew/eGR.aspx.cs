@@ -39,35 +39,35 @@ namespace CustomerPortal_BriteZoNew
                         switch (newOrgId)
                         {
                             case 46:
-                                int CompanyId1 = 0;
-                                long BranchId1 = 0;
+                                int CompanyId = 0;
+                                long BranchId = 0;
                                 try
                                 {
-                                    CompanyId1 = UtilityUI.ToInt32(_dsPrint.Tables[0].Rows[0]["CompanyId"].ToString(), 0);
+                                    CompanyId = UtilityUI.ToInt32(_dsPrint.Tables[0].Rows[0]["CompanyId"].ToString(), 0);
                                 }
                                 catch (Exception ex)
                                 {
-                                    CompanyId1 = 0;
+                                    CompanyId = 0;
                                 }
                                 try
                                 {
-                                    BranchId1 = UtilityUI.ToInt64(_dsPrint.Tables[0].Rows[0]["BranchId"].ToString(), 0);
+                                    BranchId = UtilityUI.ToInt64(_dsPrint.Tables[0].Rows[0]["BranchId"].ToString(), 0);
                                 }
                                 catch (Exception ex)
                                 {
-                                    BranchId1 = 0;
+                                    BranchId = 0;
                                 }
-                                if (CompanyId1 == 24 && BranchId1 == 136)
+                                if (CompanyId == 24 && BranchId == 136)
                                 {
                                     _printDocument = new eCargo_dsk.ReportManager.GrPrint_BBN_eGR(_dsPrint);
                                     pdfUrl = "https://portal-a.example";
                                 }
-                                if (CompanyId1 == 26 && BranchId1 == 20289)
+                                if (CompanyId == 26 && BranchId == 20289)
                                 {
                                     _printDocument = new eCargo_dsk.ReportManager.GrPrint_Moongipa_eGR(_dsPrint);
                                     pdfUrl = "https://portal-b.example";
                                 }
-                                if (CompanyId1 == 25 && BranchId1 == 20045)
+                                if (CompanyId == 25 && BranchId == 20045)
                                 {
                                     _printDocument = new eCargo_dsk.ReportManager.GrPrint_GatimanCargo_Booked_eGR(_dsPrint);
                                     pdfUrl = "https://portal-b.example";
